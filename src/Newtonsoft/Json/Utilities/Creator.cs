@@ -1,0 +1,9 @@
+namespace Newtonsoft.Json.Utilities
+{
+  /// <summary>
+  /// Parameterless factory that returns a new T.
+  /// </summary>
+  internal delegate T Creator<T>();
+
+  public delegate object D1();
+}
