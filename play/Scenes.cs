@@ -164,7 +164,7 @@ public static class Scenes
 	}
 
 	/// <summary>
-	/// Fills each empty field of the component, as the inspector would: a list with an empty list, an
+	/// Fills each empty field of the component, as the inspector would: a string with "", a list with an empty list, an
 	/// object or component with a child named after the field carrying that type, itself filled.
 	/// Whatever has a Show method starts hidden; tweens start still.
 	/// </summary>
@@ -174,7 +174,9 @@ public static class Scenes
 			Type t = f.FieldType;
 			if (f.GetValue(c) != null)
 				continue;
-			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+			if (t == typeof(string))
+				f.SetValue(c, "");
+			else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
 				f.SetValue(c, Activator.CreateInstance(t));
 			else if (t == typeof(GameObject))
 				f.SetValue(c, Child(c.gameObject, f.Name));
