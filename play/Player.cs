@@ -97,7 +97,7 @@ public static class Player
 
 	static string Path(Transform t)
 	{
-		return t == null ? "" : Path(t.parent) + t.name + "/";
+		return t == null ? "" : Path(t.parent) + t.gameObject.name + "/";
 	}
 
 	/// <summary>

@@ -25,7 +25,7 @@ public static class Scenes
 	/// </summary>
 	static void Table()
 	{
-		GameObject root = new GameObject("UI Root");
+		GameObject root = new GameObject("UIRoot");
 		root.SetActive(false);
 		root.AddComponent<UIRoot>();
 		GameObject table = Child(root, "Table");
