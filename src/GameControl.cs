@@ -136,18 +136,18 @@ public class GameControl : MonoBehaviour {
 			card.SetIdle();
 		}
 		for( int i = 0; i < cardAnchorList.Count; i++ ) {
-			var cards	= TakeCards(rest, round.cardList[i]);
+			var cards	= PickCards(rest, round.cardList[i]);
 			cards[cards.Count - 1].Flip(true);
 			cardAnchorList[i].AddCards(cards);
 			cardAnchorList[i].SetRefresh();
 		}
-		var deck	= round.cardList.Count > 7 ? TakeCards(rest, round.cardList[7]) : new List<CardBase>();
+		var deck	= round.cardList.Count > 7 ? PickCards(rest, round.cardList[7]) : new List<CardBase>();
 		Utils.Shuffle(ref rest);
 		deck.AddRange(rest);
 		cardDeck.InitAnchor(deck);
 	}
 
-	List<CardBase> TakeCards(List<CardBase> rest, List<CardSolvableItem> items) {
+	List<CardBase> PickCards(List<CardBase> rest, List<CardSolvableItem> items) {
 		var cards	= new List<CardBase>();
 		foreach( CardSolvableItem item in items ) {
 			var card	= rest.Find(c => c.suit == item.suit && c.rank == item.rank);

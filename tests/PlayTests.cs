@@ -82,6 +82,18 @@ public class PlayTests : Table
 	}
 
 	[Fact]
+	public void TapSendsADrawnAceToASiteForFifteenPoints()
+	{
+		Start();
+		Tap(gc.cardDeck.GetTopCard());
+		CardBase ace = gc.cardDraw.GetTopCard();
+		Tap(ace);
+		Assert.Same(ace, gc.cardSiteList[0].GetTopCard());
+		Assert.Equal(15, Singleton<Stats>.Instance.score);
+		Assert.Equal(2, Singleton<Stats>.Instance.moves);
+	}
+
+	[Fact]
 	public void TapOnACardWithNowhereToGoShakesItUntilItsClipEnds()
 	{
 		Start(true);

@@ -60,7 +60,7 @@ public abstract class Table
 	protected void Tap(CardBase card)
 	{
 		Click(card);
-		for (int i = 0; i < 100 && !gc.isWin && !(gc.Clickable() && Tops().TrueForAll(c => c.state == CardBase.State.ide)); i++)
+		for (int i = 0; i < 100 && !gc.isWin && !(gc.Clickable() && Tops().TrueForAll(c => c.state == CardBase.State.ide && c.clickable)); i++)
 			Run("wait 0.02");
 	}
 
