@@ -13,7 +13,7 @@ public abstract class CardSlot : MonoBehaviour {
 	public int anchorIndex;
 	public int baseDepth;
 	public bool needRefresh;
-	protected MoveCardCtrl moveCtrl;
+	public MoveCardCtrl moveCtrl;
 
 	protected GameControl gameCtrl {
 		get { return GameControl.gameControl; }

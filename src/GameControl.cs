@@ -130,7 +130,9 @@ public class GameControl : MonoBehaviour {
 		var rest	= new List<CardBase>(cardList);
 		foreach( CardSlot slot in AllSlots() ) {
 			slot.cardStack.Clear();
+			slot.moveCtrl.Clear();
 		}
+		uiAutoComplete.Show(false, null);
 		foreach( CardBase card in cardList ) {
 			card.Flip(false);
 			card.SetIdle();
@@ -166,6 +168,7 @@ public class GameControl : MonoBehaviour {
 			if( !isWin ) {
 				isWin			= true;
 				autoCompleting	= false;
+				uiAutoComplete.Show(false, null);
 				ShowGameWin(true);
 			}
 			return;

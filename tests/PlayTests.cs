@@ -128,7 +128,10 @@ public class PlayTests : Table
 	public void PlayingEveryCardToTheSitesWinsAndAWonGameCannotRestart()
 	{
 		Start();
+		PlayUntil(() => gc.uiAutoComplete.IsShowing());
 		PlayUntil(() => gc.isWin);
+		Run("wait 0.3");
+		Assert.False(gc.uiAutoComplete.IsShowing());
 		Assert.Equal(52, OnSites());
 		Assert.True(gc.uiGameWin.IsShowing());
 		Assert.Empty(gc.cardDeck.cardStack);
@@ -140,6 +143,10 @@ public class PlayTests : Table
 		Run("click uiGameBtn", "click uiRestartBtn");
 		Assert.True(gc.isWin);
 		Assert.Equal(52, OnSites());
+
+		Run("wait 1", "click uiGameWin/uiNewGameBtn");
+		Tap(gc.cardDeck.GetTopCard());
+		Assert.Single(gc.cardDraw.cardStack);
 	}
 
 	[Fact]
@@ -154,6 +161,11 @@ public class PlayTests : Table
 		Run("wait 2");
 		Assert.True(gc.isWin);
 		Assert.Equal(52, OnSites());
+		Assert.False(gc.uiAutoComplete.IsShowing());
+
+		Run("wait 1", "click uiGameWin/uiNewGameBtn");
+		Tap(gc.cardDeck.GetTopCard());
+		Assert.Single(gc.cardDraw.cardStack);
 	}
 
 	[Fact]
