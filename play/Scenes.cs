@@ -52,6 +52,7 @@ public static class Scenes
 		gc.uiDaily3.uiDailyItemGoList = Children(gc.uiDaily3.gameObject, "day", 7).ConvertAll(go => go.transform);
 		gc.uiDaily3.uiDailyHistoryItemGoList = Children(gc.uiDaily3.gameObject, "history", 7).ConvertAll(go => go.transform);
 		gc.uiDaily.uiDailyInfo.uiPageList = Children(gc.uiDaily.uiDailyInfo.gameObject, "page", 3);
+		gc.uiDaily.uiDailyInfo.uiPageList.ForEach(page => page.SetActive(page.name == "page0"));
 
 		Fill(Child(root, "UITop").AddComponent<UITop>());
 		UIBottom bottom = Child(root, "UIBottom").AddComponent<UIBottom>();

@@ -94,7 +94,9 @@ public class DialogTests : Table
 		gc.StartDailyGame(DateTime.Today);
 		Assert.Equal(dealt, gc.cardAnchorList.Select(a => a.GetTopCard().ToString()));
 
-		Run("click uiRankBtn", "click uiInfoButton", "click uiPageNextBtn");
+		Run("click uiRankBtn", "click uiInfoButton");
+		Assert.Equal(new[] { true, false, false }, gc.uiDaily.uiDailyInfo.uiPageList.Select(p => p.activeSelf));
+		Run("click uiPageNextBtn");
 		Assert.Equal(new[] { false, true, false }, gc.uiDaily.uiDailyInfo.uiPageList.Select(p => p.activeSelf));
 		Run("click uiCheckToggle");
 		Assert.Equal(0, Singleton<GameSetting>.Instance.notify);
