@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Month calendar for daily challenges: a fixed 5x7 grid of day cells reused for whichever month is
+/// Month calendar for daily challenges: a fixed 6x7 grid of day cells reused for whichever month is
 /// shown, which is only ever the current month or the one before it.
 /// </summary>
 public class UIDaily : UIDialog
@@ -40,7 +40,7 @@ public class UIDaily : UIDialog
     protected int showingYear;
     protected int showingMonth;
     /// <summary>
-    /// Builds the 35 cells once; ShowMonthData later fills them by index, so the order added here
+    /// Builds the 42 cells once; ShowMonthData later fills them by index, so the order added here
     /// (row by row, Sunday-first columns) must match that indexing.
     /// </summary>
     void Awake()
@@ -57,7 +57,7 @@ public class UIDaily : UIDialog
         EventDelegate.Set(uiInfoButton.onClick, OnInfoBtn);        
         // Cells are 80 units apart horizontally and 70 units downward per row, so row 2, column 3
         // sits at (240, -140).
-        for (int row = 0; row < 5; row++)
+        for (int row = 0; row < 6; row++)
         {
             int y = -70 * row;
             for (int column = 0; column < 7; column++)
@@ -241,10 +241,10 @@ public class UIDaily : UIDialog
         
         Debug.Log("ShowMonthData year = " + year + ", month = " + month);
         Debug.Log("todayIndex = " + todayIndex + ", days = " + daysInMonth);
+        selectedDate = null;
 
-        // Only 35 cells exist; a month whose days would need a sixth row (e.g. 31 days starting on
-        // Friday, index 5 + 31 > 35) has its last days left out.
-        for (int row = 0; row < 5; row++)
+        // Six rows hold every month, even 31 days starting on Saturday (index 6 + 31 = 37 cells).
+        for (int row = 0; row < 6; row++)
         {
             for (int column = 0; column < 7; column++)
             {
@@ -297,13 +297,13 @@ public class UIDaily : UIDialog
                     {
                         // Each unsolved playable day becomes the selection in turn, so the last
                         // unsolved day up to today ends up selected; if every day is solved the
-                        // previous selection stays.
+                        // last playable day (today, or the month's last day) is selected.
                         selected = true;
                     }
 
                     
 
-                    if (selected)
+                    if (selected || (selectedDate == null && dayOfWeek == todayIndex))
                     {
                         if (selectedDate != null)
                         {

@@ -45,13 +45,13 @@ public class UIDate : MonoBehaviour
     }
 
     /// <summary>
-    /// Showing a crown hides the day number and the platinum icon; with animation the crown icon is
-    /// left to the animation rather than set here.
+    /// Showing a crown hides the day number and the platinum icon, hiding it leaves the platinum icon
+    /// as it is; with animation the crown icon is left to the animation rather than set here.
     /// </summary>
     public void ShowCrown(bool isShow, bool playAni = false)
     {
         uiNumber.gameObject.SetActive(!isShow);
-        uiIconPlatinumCrown.SetActive(!isShow);
+        uiIconPlatinumCrown.SetActive(!isShow && uiIconPlatinumCrown.activeSelf);
         if (playAni)
         {              
             ani.Play("AM_DataGetCrown");
@@ -67,7 +67,7 @@ public class UIDate : MonoBehaviour
     public void ShowPlatinumCrown(bool isShow, bool playAni = false)
     {
         uiNumber.gameObject.SetActive(!isShow);
-        uiIconCrown.SetActive(!isShow);
+        uiIconCrown.SetActive(!isShow && uiIconCrown.activeSelf);
         if (playAni)
         {
             ani.Play("AM_DataGetCrown2");
