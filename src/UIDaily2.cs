@@ -75,8 +75,7 @@ public class UIDaily2 : UIDialog
 
         }
 
-        // Crown toggles are set once here and only switched on during refreshes, never back off,
-        // while the dialog lives.
+        // Crown toggles start off here; each refresh sets them again from the seven days.
         uiCrown01.value = false;
         uiCrown03.value = false;
         uiCrown07.value = false;
@@ -199,7 +198,11 @@ public class UIDaily2 : UIDialog
         foreach (var item in uiDay7Toggle)
 		{
 			item.value = false;
+			item.gameObject.SetActive(true);
 		}
+        uiCrown01.value = false;
+        uiCrown03.value = false;
+        uiCrown07.value = false;
 
         foreach (var item in uiDay7Record)
 		{
@@ -244,8 +247,7 @@ public class UIDaily2 : UIDialog
 			}
         }
 
-        // The best day's toggle is swapped for its record marker; that toggle is not reactivated
-        // by later refreshes.
+        // The best day's toggle is swapped for its record marker until the next refresh.
         if (maxScoreIndex != -1)
 		{
             uiDay7Toggle[maxScoreIndex].gameObject.SetActive(false);
