@@ -209,10 +209,15 @@ public class TotalStats : Singleton<TotalStats>
         if (result){
             ++stats.gameWon;
         }
-        // The streak grows only when both this game and the previous one in this mode were won.
+        // The streak grows when both this game and the previous one in this mode were won; else a
+        // win starts it at one and a loss ends it.
         if(result && stats.lastGameResult)
         {
             ++stats.winningStreak;
+        }
+        else
+        {
+            stats.winningStreak = result ? 1 : 0;
         }
         stats.lastGameResult = result;
         if(stats.bestMoves == 0) // no save value 

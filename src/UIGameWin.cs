@@ -29,7 +29,7 @@ public class UIGameWin : MonoBehaviour
 
     /// <summary>
     /// While true, all three buttons ignore clicks. It is set only when a record animation runs and
-    /// is cleared 1 s later by WaitForAni.
+    /// is cleared by WaitForAni 1 s after the record badges start at 1.3 s.
     /// </summary>
     private bool playingAni;
     private bool playGetCrownAni;
@@ -223,7 +223,7 @@ public class UIGameWin : MonoBehaviour
 
     IEnumerator WaitForAni()
     {
-        yield return new WaitForSeconds(1);
+        yield return new WaitForSeconds(2.3f);
         playingAni = false;
     }
 

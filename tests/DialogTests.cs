@@ -109,11 +109,23 @@ public class DialogTests : Table
 		Tap(gc.cardAnchorList[0].GetTopCard());
 		Assert.True(gc.isWin);
 		Assert.True(Singleton<DataDaily>.Instance.Solved(DateTime.Today.Year, DateTime.Today.Month, DateTime.Today.Day));
-		Run("wait 1.1", "click uiConformBtn", "wait 4.5");
+		Run("wait 2.4", "click uiConformBtn", "wait 4.5");
 		Assert.True(gc.uiDaily.gameObject.activeSelf);
 		UIDate today = gc.uiDaily.dateList.Single(d => d.Equal(DateTime.Today));
 		Assert.True(today.uiIconPlatinumCrown.activeSelf);
 		Assert.Equal("This Month: 1", gc.uiDaily.uiMonthWinTimes.text);
+
+		// every day up to today solved, and the month before: the last playable day is selected
+		DateTime last = DateTime.Today.AddDays(-DateTime.Today.Day);
+		for (DateTime day = last.AddDays(1 - last.Day); day < DateTime.Today; day = day.AddDays(1))
+			Singleton<DataDaily>.Instance.SetTodayScore(day.Year, day.Month, day.Day, 100);
+		Run("click uiDaily/uiCloseButton", "wait 0.3", "click uiRankBtn");
+		Assert.Equal(DateTime.Today.ToString("MMMM") + " " + DateTime.Today.Day, gc.uiDaily.uiDayTitle.text);
+		Run("click uiPageButtonPrv");
+		Assert.Equal(last.ToString("MMMM") + " " + last.Day, gc.uiDaily.uiDayTitle.text);
+		Assert.Equal("Solved", gc.uiDaily.uiDayState.text);
+		Run("click uiReplayButton", "wait 0.4");
+		Assert.Equal(last, gc.gameDateTime);
 	}
 
 	[Fact]
@@ -125,7 +137,7 @@ public class DialogTests : Table
 		Assert.False(first.uiDoneGo.activeSelf);
 		Run("click uiDaily3/uiConfirmBtn", "wait 0.6");
 		Tap(gc.cardAnchorList[0].GetTopCard());
-		Run("wait 1.1", "click uiConformBtn", "wait 0.6");
+		Run("wait 2.4", "click uiConformBtn", "wait 0.6");
 		Assert.True(gc.uiDaily3.gameObject.activeSelf);
 		Assert.True(first.uiDoneGo.activeSelf);
 	}
@@ -134,14 +146,18 @@ public class DialogTests : Table
 	public void LeaderboardListsTodaysScoresAndStartsANewGame()
 	{
 		ResumeNearWin("normal", 0);
+		Singleton<ScoreStats>.Instance.Get7DaysStatus().Insert(0, new ScoreData { date = DateTime.Today.AddDays(-1).ToString("yyyy-M-d"), score = 1 });
+		Run("click uiGameBtn", "click uiScoreBtn", "wait 0.1", "click uiDaily2/uiConfirmBtn", "wait 0.3");
+		Assert.False(gc.uiDaily2.uiDay7Toggle[0].gameObject.activeSelf);
 		Tap(gc.cardAnchorList[0].GetTopCard());
 		string score = Singleton<Stats>.Instance.score.ToString();
-		Run("wait 1.1", "click uiConformBtn", "click uiGameBtn", "click uiScoreBtn", "wait 0.1");
+		Run("wait 2.4", "click uiConformBtn", "click uiGameBtn", "click uiScoreBtn", "wait 0.1");
 		Assert.Equal(score, gc.uiDaily2.todayItemList[0].uiScore.text);
 		Assert.True(gc.uiDaily2.todayItemList[0].uiBestGo.activeSelf);
 		Assert.Equal("--", gc.uiDaily2.todayItemList[1].uiScore.text);
 		Assert.Equal(score, gc.uiDaily2.day7ItemList[0].uiScore.text);
-		Assert.Equal(1f / 7, gc.uiDaily2.uiDay7Bar.value);
+		Assert.Equal(2f / 7, gc.uiDaily2.uiDay7Bar.value);
+		Assert.True(gc.uiDaily2.uiDay7Toggle[0].gameObject.activeSelf && gc.uiDaily2.uiDay7Toggle[0].value);
 		Run("click uiDaily2/uiNewGameBtn", "wait 0.4");
 		Assert.False(gc.isWin);
 		Assert.Equal(24, gc.cardDeck.cardStack.Count);

@@ -136,6 +136,7 @@ public class PlayTests : Table
 		Assert.True(gc.uiGameWin.IsShowing());
 		Assert.Empty(gc.cardDeck.cardStack);
 		Assert.Equal(1, Singleton<TotalStats>.Instance.GetDraw1Stats().gameWon);
+		Assert.Equal(1, Singleton<TotalStats>.Instance.GetDraw1Stats().winningStreak);
 		Assert.Equal(Singleton<Stats>.Instance.score.ToString(), gc.uiGameWin.uiScore.text);
 		Assert.Equal(0, Singleton<MoveHistory>.Instance.Count());
 		Assert.False(gc.cardSiteList[0].GetTopCard().gameObject.activeSelf);
@@ -144,9 +145,11 @@ public class PlayTests : Table
 		Assert.True(gc.isWin);
 		Assert.Equal(52, OnSites());
 
-		Run("wait 1", "click uiGameWin/uiNewGameBtn");
+		Run("wait 2.3", "click uiGameWin/uiNewGameBtn");
 		Tap(gc.cardDeck.GetTopCard());
 		Assert.Single(gc.cardDraw.cardStack);
+		Run("click uiGameBtn", "click uiNewGameBtn", "wait 0.6");
+		Assert.Equal(0, Singleton<TotalStats>.Instance.GetDraw1Stats().winningStreak);
 	}
 
 	[Fact]
@@ -163,7 +166,7 @@ public class PlayTests : Table
 		Assert.Equal(52, OnSites());
 		Assert.False(gc.uiAutoComplete.IsShowing());
 
-		Run("wait 1", "click uiGameWin/uiNewGameBtn");
+		Run("wait 2.3", "click uiGameWin/uiNewGameBtn");
 		Tap(gc.cardDeck.GetTopCard());
 		Assert.Single(gc.cardDraw.cardStack);
 	}
