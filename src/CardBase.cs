@@ -49,6 +49,7 @@ public class CardBase : MonoBehaviour {
 	public bool flip { get; private set; }
 	public bool clickable { get; set; }
 	private float scaleDiff;
+	private float moveDuration;
 
 	private bool dragEvent;
 	private Vector3 myPosition;
@@ -131,6 +132,7 @@ public class CardBase : MonoBehaviour {
 
 	void Awake() {
 		myPosition	= transform.localPosition;
+		moveDuration	= tweenPosition.duration;
 		style		= Singleton<GameSetting>.Instance.style;
 	}
 
@@ -322,7 +324,7 @@ public class CardBase : MonoBehaviour {
 	public void MoveTo(Vector3 position, float speed = 1.0f ) {
 		tweenPosition.from	= transform.localPosition;
 		myPosition			= position;
-		tweenPosition.duration = tweenPosition.duration / speed;
+		tweenPosition.duration = moveDuration / speed;
 		tweenPosition.ResetToBeginning();
 		tweenPosition.to 	= position;
 		Debug.Log("CardBase " + ToString() + ", move from = " + tweenPosition.from + ", to = " + tweenPosition.to);

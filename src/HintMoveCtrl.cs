@@ -91,9 +91,9 @@ public class HintMoveCtrl
         // sourceSlot must be assigned before this call. Each card i moves to movePosition[i], so
         // cardList must be at least as long.
         movePosition = sourceSlot.GetEmptyPosition(cardList.Count);
-        hintMovePosition = new Vector3(movePosition[0].x, movePosition[0].y, 0);
         if (movePosition.Count > 0)
         {
+            hintMovePosition = new Vector3(movePosition[0].x, movePosition[0].y, 0);
             float dis = Math.Abs(movePosition[movePosition.Count -1].y - movePosition[0].y);
             // Places the hint object midway along the span of targets: targets at y 0 and -60 put
             // it at y -30, with z forced to 0.

@@ -16,6 +16,6 @@ public class LocalNotificationManager
     /// </summary>
     public static void SetNotification(string id, string title, string message, int seconds) {
         AndroidJavaObject alarmReceiver1 = new AndroidJavaObject("com.dalnenex.notification.AlarmReceiver");
-        alarmReceiver1.CallStatic("startAlarm", id, GameControl.gameControl.GameName, message, seconds);
+        alarmReceiver1.CallStatic("startAlarm", id, title, message, seconds);
     }
 }

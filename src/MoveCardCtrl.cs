@@ -106,8 +106,8 @@ public class MoveCardCtrl
         movePosition = sourceSlot.GetEmptyPosition (cardList.Count);
         // The marker aims at the first target's x, with z set to 0 and y raised by half the
         // vertical span. For example, a first target at y 0 and a last at y -60 give y 30.
-        hintMovePosition = new Vector3(movePosition[0].x, movePosition[0].y);
         if (movePosition.Count > 0) {
+            hintMovePosition = new Vector3(movePosition[0].x, movePosition[0].y);
             float dy = Mathf.Abs(movePosition [movePosition.Count - 1].y - movePosition [0].y);
             hintMovePosition.y += (dy / 2.0f);
         }

@@ -67,9 +67,8 @@ public class SoundManager : Singleton<SoundManager>
     public void Stop()
     {
         for (int i = 0; i < sourceList.Count; i++) {
-            if (!sourceList [i].isPlaying) {
+            if (sourceList [i].isPlaying) {
                 sourceList [i].Stop ();
-                break;
             }
         }
     }

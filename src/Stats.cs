@@ -183,8 +183,8 @@ public class Stats : Singleton<Stats>
 
     public void Pause()
     {	
-		if (startTime != 0) {
-			// Banks the interval since the last StartCounting into timeElapse.
+		if (startTime != 0 && !pause) {
+			// Banks the interval since the last StartCounting into timeElapse, once.
 			timeElapse += Utils.GetUnixTime () - startTime;
 		}
 

@@ -55,8 +55,8 @@ public class UIMessageBox : MonoBehaviour
         callback = cb;
         if(show)
         {
-            animation.Play(aniOpenName);
             gameObject.SetActive(show);
+            animation.Play(aniOpenName);
         }
         else
         {
