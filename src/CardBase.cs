@@ -258,9 +258,9 @@ public class CardBase : MonoBehaviour {
 	}
 
 	public bool IsSameColor( CardBase peer ) {
-		bool colorBlack	= (int)this.suit < 2;
-		bool colorRed	= (int)peer.suit < 2;
-		return (colorBlack == colorRed);
+		bool red		= (int)this.suit < 2;
+		bool peerRed	= (int)peer.suit < 2;
+		return (red == peerRed);
 	}
 
 	public override string ToString() {
@@ -389,7 +389,7 @@ public class CardBase : MonoBehaviour {
 		if( state != State.drag ) {
 			return;
 		}
-		slot.OnDraging(this, delta * scaleDiff);
+		slot.OnDragging(this, delta * scaleDiff);
 	}
 
 	private void OnDragEnd() {
@@ -402,7 +402,7 @@ public class CardBase : MonoBehaviour {
 		slot.OnDropCard(this);
 	}
 
-	public bool Dragable() {
+	public bool Draggable() {
 		if( !clickable ) {
 			return false;
 		}

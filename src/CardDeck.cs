@@ -124,7 +124,7 @@ public class CardDeck : CardSlot {
 	public override void OnDragCard(CardBase card) {
 	}
 
-	public override void OnDraging(CardBase card, Vector2 delta) {
+	public override void OnDragging(CardBase card, Vector2 delta) {
 	}
 
 	public override bool OnDropCard(CardBase card) {

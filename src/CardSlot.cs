@@ -131,7 +131,7 @@ public abstract class CardSlot : MonoBehaviour {
 		}
 	}
 
-	public virtual void OnDraging(CardBase card, Vector2 delta) {
+	public virtual void OnDragging(CardBase card, Vector2 delta) {
 		moveCtrl.Move(delta);
 	}
 

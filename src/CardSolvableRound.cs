@@ -9,16 +9,15 @@ public class CardSolvableRound
 {
 	public List<List<CardSolvableItem>> cardList = new List<List<CardSolvableItem>>();
 	public CardSolvableRound(string line) {
-		string[] sa = line.Split(new char[]{'|'});
-		foreach(string s in sa) {
-			string s2 = s.Trim();
-			List<CardSolvableItem> foo = new List<CardSolvableItem>();
-			string[] s3a = s2.Split(new char[]{' '});
-			foreach (string item in s3a) {
+		string[] groups = line.Split(new char[]{'|'});
+		foreach(string group in groups) {
+			List<CardSolvableItem> items = new List<CardSolvableItem>();
+			string[] tokens = group.Trim().Split(new char[]{' '});
+			foreach (string item in tokens) {
 				if (!string.IsNullOrEmpty(item))
-					foo.Add(new CardSolvableItem(item));
+					items.Add(new CardSolvableItem(item));
 			}
-			cardList.Add(foo);
+			cardList.Add(items);
 		}
 	}
 }
@@ -29,10 +28,10 @@ public class CardSolvableItem {
 	public CardSolvableItem(string s) {
 		// Each token is two numbers joined by '-', suit then rank. A token without '-' or with
 		// non-numeric parts throws.
-		string[] sa = s.Split(new char[]{'-'});
-		int sIndex = int.Parse(sa[0]);
-		int rIndex = int.Parse(sa[1]);
-		suit = (CardBase.Suit)TranslateIxveTorSuit(sIndex);
+		string[] parts = s.Split(new char[]{'-'});
+		int sIndex = int.Parse(parts[0]);
+		int rIndex = int.Parse(parts[1]);
+		suit = (CardBase.Suit)TranslateIndexToSuit(sIndex);
 		rank = rIndex;
 	}
 
@@ -40,7 +39,7 @@ public class CardSolvableItem {
 	/// Maps the data's suit numbers to CardBase.Suit values as 0→2, 1→1, 2→3 and 3→0. Any other
 	/// input gives 0.
 	/// </summary>
-	private int TranslateIxveTorSuit(int s) {
+	private int TranslateIndexToSuit(int s) {
 		int suit = 0;
 		switch (s) {
 		case 0:

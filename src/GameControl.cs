@@ -325,7 +325,7 @@ public class GameControl : MonoBehaviour {
 		}
 	}
 
-	public void ShowDialyBtnTip(bool show, int index) {
+	public void ShowDailyBtnTip(bool show, int index) {
 		uiDailyBtnTip.SetActive(show);
 	}
 
@@ -357,7 +357,7 @@ public class GameControl : MonoBehaviour {
 		}
 	}
 
-	public void SignInGogolePlus() {
+	public void SignInGooglePlus() {
 		Singleton<MelroRexAndroid>.Instance.signIn();
 		Singleton<GameSetting>.Instance.googleSigned	= 1;
 		Singleton<GameSetting>.Instance.Save();

@@ -148,8 +148,8 @@ public class HintMoveCtrl
             for (int i = 0; i < movePosition.Count; i++)
             {
                 Vector3 target = movePosition[i];
-                CardBase info = cardList[i];
-                Vector3 curPos = info.GetPosition();
+                CardBase card = cardList[i];
+                Vector3 curPos = card.GetPosition();
                 if (speed == 0f)
                 {
                     float distance = Vector3.Distance(curPos, target);
@@ -161,11 +161,11 @@ public class HintMoveCtrl
                 }
 
                 float dt = speed * Time.deltaTime;
-                info.SetPosition(Vector3.MoveTowards(curPos, target, dt));
+                card.SetPosition(Vector3.MoveTowards(curPos, target, dt));
 
                 // Exact equality holds because MoveTowards returns the target itself once within
                 // range.
-                if (info.GetPosition() != target)
+                if (card.GetPosition() != target)
                 {
                     isAllMoved = false;
                 }

@@ -73,6 +73,6 @@ public class UIBottom : MonoBehaviour {
 
     void OnGooglePlusBtn()
     {
-        GameControl.gameControl.SignInGogolePlus();
+        GameControl.gameControl.SignInGooglePlus();
     }
 }

@@ -223,7 +223,7 @@ public class UIDaily : UIDialog
         int daysInMonth = DateTime.DaysInMonth(year, month);
         DateTime firstDay = new DateTime(year, month, 1);
         int startDayOfWeek = (int)firstDay.DayOfWeek;
-        int dayOfWeek = 0;
+        int cellIndex = 0;
         // Index of today's cell; e.g. a month starting on Wednesday (3) with today the 10th gives
         // index 12. For another month it points at the last day, so every day of that month counts
         // as past.
@@ -248,11 +248,11 @@ public class UIDaily : UIDialog
         {
             for (int column = 0; column < 7; column++)
             {
-                dayOfWeek = row * 7 + column;
-                UIDate item = dateList[dayOfWeek];
-                int dayValue = dayOfWeek + 1 - startDayOfWeek;
+                cellIndex = row * 7 + column;
+                UIDate item = dateList[cellIndex];
+                int dayValue = cellIndex + 1 - startDayOfWeek;
 
-                if (dayOfWeek >= startDayOfWeek && dayOfWeek < startDayOfWeek + daysInMonth)
+                if (cellIndex >= startDayOfWeek && cellIndex < startDayOfWeek + daysInMonth)
                 {
 
                     item.Show(true);
@@ -262,9 +262,9 @@ public class UIDaily : UIDialog
                     {
                         // In the current month, days after today are shown but not clickable and
                         // skip the score and selection steps.
-                        item.Set(year, month, dayValue, false, false, false, dayOfWeek <= todayIndex);
+                        item.Set(year, month, dayValue, false, false, false, cellIndex <= todayIndex);
                         //compare with today, if before, set clickable
-                        if (dayOfWeek > todayIndex)
+                        if (cellIndex > todayIndex)
                         {
                             item.SetClickable(false);
                             continue;
@@ -303,7 +303,7 @@ public class UIDaily : UIDialog
 
                     
 
-                    if (selected || (selectedDate == null && dayOfWeek == todayIndex))
+                    if (selected || (selectedDate == null && cellIndex == todayIndex))
                     {
                         if (selectedDate != null)
                         {

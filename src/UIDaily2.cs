@@ -58,20 +58,20 @@ public class UIDaily2 : UIDialog
         todayItemList = new List<UIDaily2Item>();
         for (int i = 0; i < todayList.Count; i++)
         {
-            UIDaily2Item item_ = UIDaily2Item.Create(todayList[i].transform);
-            todayItemList.Add(item_);
-            item_.SetEmpty();
-            item_.SetNum(i + 1);
+            UIDaily2Item item = UIDaily2Item.Create(todayList[i].transform);
+            todayItemList.Add(item);
+            item.SetEmpty();
+            item.SetNum(i + 1);
         }
 
         day7ItemList = new List<UIDaily2Item>();
         for (int i = 0; i < day7List.Count; i++)
         {
-            UIDaily2Item item_ = UIDaily2Item.Create(day7List[i].transform);
-            day7ItemList.Add(item_);
-            item_.SetEmpty();
+            UIDaily2Item item = UIDaily2Item.Create(day7List[i].transform);
+            day7ItemList.Add(item);
+            item.SetEmpty();
 
-            item_.SetNum(i + 1);
+            item.SetNum(i + 1);
 
         }
 

@@ -44,7 +44,7 @@ public class UIGameWin : MonoBehaviour
 
 		EventDelegate.Set(uiNewGameBtn.onClick, OnNewGameBtn);
 		EventDelegate.Set(uiStatsBtn.onClick, OnStatsBtn);
-        EventDelegate.Set(uiConformBtn.onClick, OnConfrimBtn);
+        EventDelegate.Set(uiConformBtn.onClick, OnConfirmBtn);
 
         playingAni = false;
 	}
@@ -67,7 +67,7 @@ public class UIGameWin : MonoBehaviour
 		GameControl.gameControl.ShowStatistics ();
 	}
 
-    void OnConfrimBtn()
+    void OnConfirmBtn()
     {
         if (playingAni)
             return;
@@ -150,9 +150,9 @@ public class UIGameWin : MonoBehaviour
         int lastStatus = -1;
         int currentStatus = -1;
         List<ScoreData> scoreList = Singleton<ScoreStats>.Instance.Get7DaysTopScore();
-        foreach (var tem in scoreList)
+        foreach (var scoreData in scoreList)
         {
-            if (tem.score > 0)
+            if (scoreData.score > 0)
             {
                 lastStatus++;
             }
@@ -176,9 +176,9 @@ public class UIGameWin : MonoBehaviour
 		uiRecord.text = dataAll.bestScore.ToString();
 
 		List<ScoreData> scoreList2 = Singleton<ScoreStats> .Instance.Get7DaysTopScore ();
-		foreach (var tem in scoreList2)
+		foreach (var scoreData in scoreList2)
 		{
-			if(tem.score > 0)
+			if(scoreData.score > 0)
 			{
 				currentStatus++;
 			}
@@ -230,7 +230,7 @@ public class UIGameWin : MonoBehaviour
     IEnumerator PlayCrownAni(int index)
     {
         yield return new WaitForSeconds(2.0f);
-        GameControl.gameControl.ShowDialyBtnTip(true, 0);
+        GameControl.gameControl.ShowDailyBtnTip(true, 0);
         GameControl.gameControl.ShowUIDailyWinCrownAni(index);
     }
 
