@@ -149,7 +149,7 @@ public class CardBase : MonoBehaviour {
 		var uiRoot		= NGUITools.FindInParents<UIRoot>(gameObject);
 		int rootSize	= uiRoot.manualHeight;
 		int deviceSize	=  Screen.height;
-		scaleDiff		= (float)rootSize / (float)deviceSize;
+		scaleDiff		= (float)rootSize / deviceSize;
 	}
 	
 	public void Show( bool show ) {

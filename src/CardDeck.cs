@@ -94,8 +94,7 @@ public class CardDeck : CardSlot {
 
 			List<CardBase> cards	= new List<CardBase>();
 			for( int i = 0; i < num; i++ ) {
-				var tmpCard	= cardStack[i];
-				cards.Add( tmpCard );
+				cards.Add( cardStack[i] );
 			}
 			// The cards are taken off the deck before the draw pile's SmartMove and the history
 			// entry, so both see the deck without them.

@@ -97,13 +97,11 @@ public class CardDraw : CardSlot {
 		var positions	= new List<Vector3>();
 
 		if( cardStack.Count > 0 ) {
-			var card1	= cardStack[cardStack.Count-1];
-			cards.Add( card1 );
+			cards.Add( cardStack[cardStack.Count-1] );
 			positions.Add( rightSlot);
 		}
 		if( cardStack.Count > 1 ) {
-			var card2	= cardStack[cardStack.Count-2];
-			cards.Add( card2 );
+			cards.Add( cardStack[cardStack.Count-2] );
 			positions.Add( centerSlot );
 		}
 
@@ -143,7 +141,6 @@ public class CardDraw : CardSlot {
 	}
 	
 	public override void Refresh() {
-		Vector3 position		= transform.localPosition;
 		for( int i = 0; i < cardStack.Count; i++ ) {
 			var card			= cardStack[i];
 			card.SetDepth( baseDepth + i );
@@ -168,7 +165,6 @@ public class CardDraw : CardSlot {
 
 	public override List<Vector3> GetEmptyPosition(int num) {
 		var posi	= new List<Vector3>();
-		var pos		= transform.localPosition;
 		if( num > 0 ) {
 			posi.Add( rightSlot );
 		}

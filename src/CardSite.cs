@@ -34,11 +34,7 @@ public class CardSite : CardSlot
 		var posi	= new List<Vector3>();
 		var pos         = transform.localPosition;
 		for( int i = 0; i < num; i++ ) {
-			var v3		= new Vector3();
-			v3.x		= pos.x;
-			v3.y		= pos.y;
-			v3.z		= pos.z;
-			posi.Add(v3);
+			posi.Add(pos);
 		}
 		return posi;
 	}

@@ -106,8 +106,7 @@ public class HintMoveCtrl
     {
         // Wall-clock milliseconds from DateTime.Now, so changing the system clock shifts pending
         // delays.
-        long milliseconds = System.DateTime.Now.Ticks / System.TimeSpan.TicksPerMillisecond;
-        return milliseconds;
+        return System.DateTime.Now.Ticks / System.TimeSpan.TicksPerMillisecond;
     }
 
     public void OnUpdate()

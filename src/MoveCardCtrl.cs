@@ -231,7 +231,6 @@ public class MoveCardCtrl
             for (int i = 0; i < movePosition.Count; i++) {
                 Vector3 p = movePosition [i];
                 CardBase card = cardList [i];
-                Vector3 cardPosition = card.GetPosition ();
                 if (card.GetPosition () != p) {
                     fin = false;
                 }

@@ -40,14 +40,11 @@ public class MoveRule : Singleton<MoveRule>
     /// Checks sites only, for a single card, with no overlap test.
     /// </summary>
     public bool SmartMoveSite(CardBase card, CardSlot sourceSlot, ref CardSlot targetSlot){
-        CardBase topCard = card;
-        Debug.Log ("SmartMoveSite topCard = " + topCard);
+        Debug.Log ("SmartMoveSite topCard = " + card);
 
         List<CardSite> sites = GameControl.gameControl.cardSiteList;
         foreach (CardSite site in sites) {
-            if (!sourceSlot.EqualTo (site) && site.CanDropCard (topCard)) {
-                List<CardBase> cardList = new List<CardBase>();
-                cardList.Add(card);
+            if (!sourceSlot.EqualTo (site) && site.CanDropCard (card)) {
                 targetSlot = site;
 
                 return true;
@@ -76,8 +73,6 @@ public class MoveRule : Singleton<MoveRule>
             foreach (CardSite site in sites) {
                 if (!sourceSlot.EqualTo (site) && site.CanDropCard (topCard)) {
                     targetSlot = site;
-
-                    List<Vector3> dest = targetSlot.GetEmptyPosition (cardList.Count);
                     return true;
                 }
             }
@@ -89,8 +84,6 @@ public class MoveRule : Singleton<MoveRule>
             if (!sourceSlot.EqualTo (anchor) && anchor.CanDropCard (topCard)) {
                 Debug.Log ("anchor got it!");
                 targetSlot = anchor;
-
-                List<Vector3> dest = targetSlot.GetEmptyPosition (cardList.Count);
                 return true;
             }
         }

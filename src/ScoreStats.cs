@@ -32,8 +32,7 @@ public class ScoreStats : Singleton<ScoreStats> {
 	private string Today() {
 		// Dates are compared as text, so this format must match everywhere it is used. Month and
 		// day have no leading zeros.
-		string s = System.DateTime.Now.ToString ("yyyy-M-d");
-		return s;
+		return System.DateTime.Now.ToString ("yyyy-M-d");
 	}
 	
 	/// <summary>

@@ -15,8 +15,7 @@ public class UICardBackItem : MonoBehaviour
         go.transform.localPosition = Vector3.zero;
         go.transform.localScale = Vector3.one;
 
-        UICardBackItem item = go.GetComponent<UICardBackItem>();
-        return item;
+        return go.GetComponent<UICardBackItem>();
     }
 
     public void SetTexture(string name)

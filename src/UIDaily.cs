@@ -216,12 +216,11 @@ public class UIDaily : UIDialog
         showingYear = year;
         showingMonth = month;
 
-        DateTime d = new DateTime(year, month, 1);
-        uiTitle.text = d.ToString("MMMM");
+        DateTime firstDay = new DateTime(year, month, 1);
+        uiTitle.text = firstDay.ToString("MMMM");
 
         int todayDay = DateTime.Today.Day;
         int daysInMonth = DateTime.DaysInMonth(year, month);
-        DateTime firstDay = new DateTime(year, month, 1);
         int startDayOfWeek = (int)firstDay.DayOfWeek;
         int cellIndex = 0;
         // Index of today's cell; e.g. a month starting on Wednesday (3) with today the 10th gives

@@ -26,8 +26,7 @@ public class UIDate : MonoBehaviour
         go.transform.localScale = Vector3.one;
         go.transform.localPosition = position;
 
-        UIDate item = go.GetComponent<UIDate>();
-        return item;
+        return go.GetComponent<UIDate>();
     }
 
     public void Set(int year, int month, int day, bool isCrown, bool isPlatinumCrown, bool isSelected, bool isBefore)

@@ -58,16 +58,14 @@ public class UIOption : UIDialog
 
 	void SetCardBack()
 	{
-		string cardBack = Singleton<GameSetting>.Instance.cardback;
-		uiCardBackSprite.spriteName = cardBack;
+		uiCardBackSprite.spriteName = Singleton<GameSetting>.Instance.cardback;
 	}
 
 	void SetCardFront()
 	{
-		int front = Singleton<GameSetting>.Instance.style;
 		// style is zero-based, while sprite names are one-based with two digits. Style 0 maps to
 		// "Card-Style-01".
-		uiCardFrontSprite.spriteName = string.Format ("Card-Style-{0:D2}", front+1);
+		uiCardFrontSprite.spriteName = string.Format ("Card-Style-{0:D2}", Singleton<GameSetting>.Instance.style+1);
 	}
 
     void OnCardBackBtn(GameObject go)
@@ -87,10 +85,9 @@ public class UIOption : UIDialog
 
     void SetBackdrop()
     {
-        var texture = Singleton<GameSetting>.Instance.backdrop;
         // The backdrop name is a path under Resources. If nothing is found, the cast leaves the
         // texture null.
-        uiBackdropTexture.mainTexture = Resources.Load("Textures/UI/BG/" + texture) as Texture;
+        uiBackdropTexture.mainTexture = Resources.Load("Textures/UI/BG/" + Singleton<GameSetting>.Instance.backdrop) as Texture;
     }
 
     void OnBackdropBtn(GameObject go)
@@ -102,8 +99,7 @@ public class UIOption : UIDialog
 
     void OnSoundChange()
     {
-        int sound = uiSound.value ? 1 : 0;
-        Singleton<GameSetting>.Instance.sound = sound;
+        Singleton<GameSetting>.Instance.sound = uiSound.value ? 1 : 0;
         // Each option is saved as soon as it changes, so the close and confirm buttons only close
         // the dialog.
         Singleton<GameSetting>.Instance.Save();
@@ -112,15 +108,13 @@ public class UIOption : UIDialog
     void OnDraw3Change()
     {
         // An unchecked toggle means draw 1.
-        int draw = uiDraw3.value ? 3 : 1;
-        Singleton<GameSetting>.Instance.cardMode = draw;
+        Singleton<GameSetting>.Instance.cardMode = uiDraw3.value ? 3 : 1;
         Singleton<GameSetting>.Instance.Save();
     }
 
     void OnHintChange()
     {
-        int hint = uiHint.value ? 1 : 0;
-        Singleton<GameSetting>.Instance.hint = hint;
+        Singleton<GameSetting>.Instance.hint = uiHint.value ? 1 : 0;
         Singleton<GameSetting>.Instance.Save();
     }
 
