@@ -143,7 +143,7 @@ public class GameControl : MonoBehaviour {
 			cardAnchorList[i].AddCards(cards);
 			cardAnchorList[i].SetRefresh();
 		}
-		var deck	= round.cardList.Count > 7 ? PickCards(rest, round.cardList[7]) : new List<CardBase>();
+		var deck	= round.cardList.Count > cardAnchorList.Count ? PickCards(rest, round.cardList[cardAnchorList.Count]) : new List<CardBase>();
 		Utils.Shuffle(ref rest);
 		deck.AddRange(rest);
 		cardDeck.InitAnchor(deck);
@@ -164,7 +164,7 @@ public class GameControl : MonoBehaviour {
 		foreach( CardSite site in cardSiteList ) {
 			onSites	+= site.cardStack.Count;
 		}
-		if( onSites == 52 ) {
+		if( onSites == cardList.Count ) {
 			if( !isWin ) {
 				isWin			= true;
 				autoCompleting	= false;
