@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 11 to 17, 19 and 20: the game menu and bottom bar, options, statistics, the daily calendar,
+/// The game menu and bottom bar, options, statistics, the daily calendar,
 /// seven days, the leaderboard, reminders, sound and Google Play.
 /// </summary>
 public class DialogTests : Table

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 1 to 5 and 8 to 10: the start, the deal, draws, taps, drags, the win, auto-complete, restart.
+/// The start, the deal, draws, taps, drags, the win, auto-complete, restart.
 /// The debug deal's columns, from the first: 2♦ | J♠ 7♣ | 6♣ Q♣ 4♦ | 10♠ Q♦ 9♠ K♥ | 4♥ A♠ 10♦ 2♣ 9♦ |
 /// 8♠ 4♣ 10♥ 8♥ 2♥ 3♦ | Q♥ 5♣ 3♣ 7♥ 5♠ K♦ 4♠.
 /// </summary>

@@ -2,7 +2,7 @@ using System;
 using Xunit;
 
 /// <summary>
-/// The rules that the jobs rest on: what a column takes, and the daily scores.
+/// The rules that play rests on: what a column takes, and the daily scores.
 /// </summary>
 public class RuleTests : Table
 {

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 6, 7 and 18: undo from the bottom bar, hint, and saving the game for the next start.
+/// Undo from the bottom bar, hint, and saving the game for the next start.
 /// </summary>
 public class UndoHintSaveTests : Table
 {
